@@ -1,0 +1,15 @@
+using GooglePlayGames.BasicApi;
+
+namespace GooglePlayGames.Native
+{
+    internal interface AppStateClient
+    {
+        /// <summary>
+        /// Results arrive through the listener, not a return value.
+        /// </summary>
+        void LoadState(int slot, OnStateLoadedListener listener);
+
+        void UpdateState(int slot, byte[] data, OnStateLoadedListener listener);
+
+    }
+}
