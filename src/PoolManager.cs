@@ -66,12 +66,11 @@ public class PoolManager : MonoBehaviour {
 		//캐릭터 생성
 		for( int i = 0 ; i < m_poolCnt ; i++ )
 		{
-			// Pooled clones are renamed to the bare prefab name; findList also accepts the
-			// "(Clone)" suffix for objects created on demand.
+			// Pooled clones keep the "(Clone)" suffix that CharacterAnimation and
+			// GameManager.addScore cut the animal name at; findList accepts it.
 			foreach( string name in characterNameList )
 			{
 				GameObject clone = (GameObject)Instantiate( Resources.Load("Prefab/"+name) );
-				clone.name = name;
 				characterList1.Add( clone );
 				clone.SetActive( false );
 			}

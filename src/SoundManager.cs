@@ -53,10 +53,11 @@ public class SoundManager : MonoBehaviour {
 		get{ return m_mute; }
 		set{ 
 
-			// The database is written only when the value actually changes, but the icon and
-			// volume are refreshed on every set.
+			// The database and GlobalSoundManager, which carries it into the next scene, are
+			// written only when the value actually changes; the icon and volume on every set.
 			if (m_mute != value) {
 				m_mute = value;
+				GlobalSoundManager.instance.mute = m_mute;
 				DBConnect.instance.query ( Query.parser (Query.STR_UPDATE_MUTE, new string[]{ m_mute ? "1" : "0"}));
 			}
 			if(muteIcon){
