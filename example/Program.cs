@@ -16,7 +16,12 @@ public static class Program {
 		if (args.Length > 1) Application.persistentDataPath = Path.GetFullPath(args[1]);
 		UnityEngine.Random.seed = 1;
 		Scenes.register();
-		Engine.LoadScene(args.Length > 0 ? args[0] : "home");
+		string scene = args.Length > 0 ? args[0] : "home";
+		if (!Engine.scenes.ContainsKey(scene)) {
+			Console.WriteLine("the scenes are home, game and sample");
+			return;
+		}
+		Engine.LoadScene(scene);
 		string line;
 		while ((line = Console.ReadLine()) != null && run(line)) {
 		}

@@ -27,6 +27,7 @@ public static class Scenes {
 		camera("Main Camera", "MainCamera", -10);
 		// Looks at the joystick's canvas from where one unit is one pixel.
 		Camera uiCamera = camera("UICamera", "Untagged", -415.69f);
+		// The database opens here too, so that a round started in this scene can save its best.
 		make("DBManager").AddComponent<DBManager>();
 		make("PoolManager").AddComponent<PoolManager>();
 		make("ObstacleManager").AddComponent<ObstacleManager>();

@@ -99,7 +99,8 @@ public class GameTests : Fresh {
 		run("drag 110 90 0.2");
 
 		Assert.Equal(new Vector3(-290, -150, 0).ToString(), JoystickManager.instance.joystickBtn.rectTransform.localPosition.ToString());
-		Assert.Equal(new Vector2(-10, 10).ToString(), direction.ToString());
+		Assert.Equal(-10, direction.x, 3);
+		Assert.Equal(10, direction.y, 3);
 		Assert.Equal(JoystickManager.FireStatus.FIRE1, fire);
 	}
 

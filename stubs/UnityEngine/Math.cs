@@ -82,10 +82,6 @@ namespace UnityEngine {
 		public static float Distance(Vector2 a, Vector2 b) {
 			return (float)Math.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y));
 		}
-
-		public override string ToString() {
-			return string.Format("({0:F2}, {1:F2})", x, y);
-		}
 	}
 
 	public struct Quaternion {
