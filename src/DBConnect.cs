@@ -33,7 +33,7 @@ public class DBConnect {
 		} 
 	} 
 	
-	private string m_dbPath;    
+	private string m_dbPath = string.Empty;    
 
 	protected IDbConnection dbConn;
 
@@ -84,36 +84,41 @@ public class DBConnect {
 		// Backticks are stripped because the table script quotes names with them.
 		queryStr = Regex.Replace( queryStr, "`", string.Empty, RegexOptions.Singleline);
 
+		DataTable tableResult = new DataTable();
 		dbConn.Open();    
 		IDbCommand dbCmd = dbConn.CreateCommand();    
-		dbCmd.CommandText = queryStr;    
-		IDataReader reader = dbCmd.ExecuteReader();    
-		DataTable tableResult = new DataTable();
-		using (reader) {    
-			int count = 0;  
+		try {
+			dbCmd.CommandText = queryStr;    
+			IDataReader reader = dbCmd.ExecuteReader();    
+			using (reader) {    
+				int count = 0;  
 
-			while (reader.Read()) { 
+				while (reader.Read()) { 
 
-				object[] row = new object[reader.FieldCount];
-				for(int i=0; i<reader.FieldCount;i++){
-					row[i] = reader.GetValue(i);
-					// Column names are taken from the first row only, so a query returning no rows
-					// yields a table with no columns.
-					if(count ==0){
-						tableResult.Columns.Add( reader.GetName(i) );
-					}
-				}	
-				
-				tableResult.Rows.Add( row );
-				count ++;
+					object[] row = new object[reader.FieldCount];
+					for(int i=0; i<reader.FieldCount;i++){
+						row[i] = reader.GetValue(i);
+						// Column names are taken from the first row only, so a query returning no rows
+						// yields a table with no columns.
+						if(count ==0){
+							tableResult.Columns.Add( reader.GetName(i) );
+						}
+					}	
+					
+					tableResult.Rows.Add( row );
+					count ++;
+				}    
 			}    
-		}    
-		reader.Close ();    
-		reader = null;    
-		dbCmd.Dispose ();    
-		dbCmd = null;    
+			reader.Close ();    
+			reader = null;    
+		} finally {
+			// A failed query still releases the command and closes the connection, so the next
+			// query can open it again.
+			dbCmd.Dispose ();    
+			dbCmd = null;    
 
-		dbConn.Close();    
+			dbConn.Close();    
+		}
 		
 
 			

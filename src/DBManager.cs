@@ -102,6 +102,7 @@ public class DBManager : MonoBehaviour {
 			yield return asset;
 			if (asset.error != null) {
 				Debug.Log ("error->"+asset.error.ToString () );
+				m_loadingCfgFile = false;
 			}else{
 				
 				string data = asset.text;
@@ -147,6 +148,7 @@ public class DBManager : MonoBehaviour {
 
 	void onCompleteFileLoaded(string data){
 		FileUtils.instance.onSuccessFileLoaded -= onCompleteFileLoaded;
+		FileUtils.instance.onFailFileLoaded -= onErrorFileLoaded;
 
 		dbConfigStrData = data;
 		
@@ -204,6 +206,7 @@ public class DBManager : MonoBehaviour {
 	
 	void onErrorFileLoaded(string error){
 		FileUtils.instance.onFailFileLoaded -= onErrorFileLoaded;
+		FileUtils.instance.onSuccessFileLoaded -= onCompleteFileLoaded;
 
 		Debug.Log("error = "+error);
 		if(!DBConnect.instance.path.Equals(string.Empty)){
@@ -228,9 +231,9 @@ public class DBManager : MonoBehaviour {
 		string persistanceDataPath = Application.dataPath + "/StreamingAssets/";
 				
 
-		if(!Directory.Exists(persistanceDataPath+"/StreamingAssets") ){
-			Directory.CreateDirectory(persistanceDataPath+"/StreamingAssets" );
-			Debug.Log("File.Exists(dataPath+/StreamingAssets)="+Directory.Exists(persistanceDataPath+"/StreamingAssets") );
+		if(!Directory.Exists(persistanceDataPath) ){
+			Directory.CreateDirectory(persistanceDataPath );
+			Debug.Log("File.Exists(dataPath+/StreamingAssets)="+Directory.Exists(persistanceDataPath) );
 		}
 		
 		string savePath = persistanceDataPath + "dbfile.cfg";

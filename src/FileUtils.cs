@@ -42,10 +42,13 @@ public class FileUtils {
 		// to the caller.
 		FileStream       fileStream = new FileStream (filePath, FileMode.Open);
 		TextReader       textReader = new StreamReader(fileStream);
-		string           data       = textReader.ReadToEnd();
-
-		textReader.Close();
-		fileStream  .Close();
+		string           data;
+		try {
+			data = textReader.ReadToEnd();
+		} finally {
+			textReader.Close();
+			fileStream  .Close();
+		}
 
 		if( onSuccessFileLoaded != null )
 			onSuccessFileLoaded (data);
@@ -61,10 +64,12 @@ public class FileUtils {
 		FileStream       fileStream = new FileStream (filePath, FileMode.Create);
 		TextWriter       textWriter = new StreamWriter(fileStream);
 
-		textWriter.Write(contents);
-
-		textWriter.Close();
-		fileStream  .Close();
+		try {
+			textWriter.Write(contents);
+		} finally {
+			textWriter.Close();
+			fileStream  .Close();
+		}
 
 		if( onSuccessFileWrite != null )
 			onSuccessFileWrite ();

@@ -555,7 +555,7 @@ public class GameManager : MonoBehaviour {
 	public Rect bound3D(float z, Rect region) {
 		Vector3 start = screenTo3D(region.x, region.y, z);
 		Vector3 end = screenTo3D(region.width, region.height, z);
-		return new Rect(start.x, start.y, end.x - start.x, end.y - start.y);
+		return new Rect(start.x, start.y, end.x, end.y);
 	}
 	
 	public void SetGameObjPosition(GameObject obj, Rect pos, float z, PivotType pivot = PivotType.CenterCenter) {

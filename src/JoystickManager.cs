@@ -182,6 +182,10 @@ public class JoystickManager : MonoBehaviour {
 
 	public void onMouseUp(){
 		touchStatus = TouchStatus.NONE;
+		// FIRE1 set by a mouse drag ends with it; on phones only the fire button sets it.
+		if( Application.platform != RuntimePlatform.IPhonePlayer && Application.platform != RuntimePlatform.Android ){
+			fireStatus = FireStatus.NONE;
+		}
 	}
 
 	/// <summary>

@@ -57,7 +57,7 @@ public class StringUtils {
 		if (end == -1)
 			return source;
 
-		replaceStr = replaceStr.Replace("\n\r", string.Empty);
+		replaceStr = replaceStr.Replace("\r\n", string.Empty);
 		replaceStr = replaceStr.Replace("\n", string.Empty);
 
 		return source.Substring(0, start+ searchFirst.Length) + replaceStr + source.Substring (end);

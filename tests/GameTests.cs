@@ -102,6 +102,10 @@ public class GameTests : Fresh {
 		Assert.Equal(-10, direction.x, 3);
 		Assert.Equal(10, direction.y, 3);
 		Assert.Equal(JoystickManager.FireStatus.FIRE1, fire);
+
+		fire = JoystickManager.FireStatus.NONE;
+		run("wait 0.1");
+		Assert.Equal(JoystickManager.FireStatus.NONE, fire);
 	}
 
 	[Fact]

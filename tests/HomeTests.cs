@@ -27,12 +27,16 @@ public class HomeTests : Fresh {
 		launch("home");
 		Assert.True(DBManager.instance.ready);
 
+		// With no config yet, the editor's load fails and ends, so a later load can run.
 		Application.dataPath = Path.Combine(data, "Assets");
-		Directory.CreateDirectory(Application.dataPath + "/StreamingAssets");
-		File.WriteAllText(Application.dataPath + "/StreamingAssets/dbfile.cfg", "databaseName=editor.db&\nversion=1");
 		Application.platform = RuntimePlatform.WindowsEditor;
 		Application.isEditor = true;
 		new DBConnect();
+		launch("home");
+		Assert.False(DBManager.instance.loadingCfgFile);
+
+		Directory.CreateDirectory(Application.dataPath + "/StreamingAssets");
+		File.WriteAllText(Application.dataPath + "/StreamingAssets/dbfile.cfg", "databaseName=editor.db&\nversion=1");
 		launch("home");
 		Assert.True(DBManager.instance.ready);
 		Assert.True(File.Exists(Path.Combine(data, "editor.db")));

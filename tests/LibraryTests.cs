@@ -102,9 +102,10 @@ public class LibraryTests : Fresh {
 		Rect inset = game.bound3D(11, new Vector3(400, 120, 1));
 		Assert.Equal(0, inset.width, 3);
 		Assert.Equal(halfHeight, inset.height, 3);
-		Rect region = game.bound3D(10, new Rect(400, 240, 800, 480));
-		Assert.Equal(halfWidth, region.width, 3);
-		Assert.Equal(halfHeight, region.y + region.height, 3);
+		Rect region = game.bound3D(10, new Rect(0, 0, 400, 480));
+		Assert.Equal(-halfWidth, region.x, 3);
+		Assert.Equal(0, region.width, 3);
+		Assert.Equal(halfHeight, region.height, 3);
 
 		GameObject obj = new GameObject();
 		obj.transform.localScale = new Vector3(2, 1, 4);
