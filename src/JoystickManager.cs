@@ -165,12 +165,10 @@ public class JoystickManager : MonoBehaviour {
 			}
 		}
 
-		// The flag set by the down button calls moveDown and the flag set by the up button calls
-		// moveUp; the enum names are crossed but the mapping matches the buttons.
-		if( moveUpStatus != MoveUPBtnTouchStatus.NONE ){
+		if( moveDownStatus != MoveDownBtnTouchStatus.NONE ){
 			PlayerManager.instance.moveDown();
 		}
-		if( moveDownStatus != MoveDownBtnTouchStatus.NONE ){
+		if( moveUpStatus != MoveUPBtnTouchStatus.NONE ){
 			PlayerManager.instance.moveUp();
 		}
 	}
@@ -217,25 +215,25 @@ public class JoystickManager : MonoBehaviour {
 	}
 
 	public void onMouseDown_MoveDownBtn(){
-		moveUpStatus = MoveUPBtnTouchStatus.DOWN;
+		moveDownStatus = MoveDownBtnTouchStatus.DOWN;
 	}
 
 	public void onMouseMoving_MoveDownBtn(){
 	}
 
 	public void onMouseUp_MoveDownBtn(){
-		moveUpStatus = MoveUPBtnTouchStatus.NONE;
+		moveDownStatus = MoveDownBtnTouchStatus.NONE;
 	}
 
 	public void onMouseDown_MoveUpBtn(){
-		moveDownStatus = MoveDownBtnTouchStatus.DOWN;
+		moveUpStatus = MoveUPBtnTouchStatus.DOWN;
 	}
 
 	public void onMouseMoving_MoveUpBtn(){
 	}
 
 	public void onMouseUp_MoveUpBtn(){
-		moveDownStatus = MoveDownBtnTouchStatus.NONE;
+		moveUpStatus = MoveUPBtnTouchStatus.NONE;
 	}
 
 }
