@@ -62,7 +62,7 @@ public class DBManager : MonoBehaviour {
 		// completion or error handler.
 		if(!m_loadingCfgFile){
 			m_loadingCfgFile = true;
-			string fullPath = getPersistancePath()+"dbfile.cfg";
+			string fullPath = getStreamingAssetsPath()+"dbfile.cfg";
 			
 			Debug.Log("fullPath=" + fullPath);
 
@@ -116,34 +116,34 @@ public class DBManager : MonoBehaviour {
 	/// <summary>
 	/// Location of bundled StreamingAssets files per platform, not the writable data folder.
 	/// </summary>
-	public static string getPersistancePath(){
-		string persistanceDataPath;
+	public static string getStreamingAssetsPath(){
+		string streamingAssetsPath;
 		switch (Application.platform) {
 			case RuntimePlatform.Android :
 			{
-				persistanceDataPath = "jar:file://" + Application.dataPath + "!/assets/";
+				streamingAssetsPath = "jar:file://" + Application.dataPath + "!/assets/";
 			}
 			break;
 			case RuntimePlatform.IPhonePlayer :
 			{
-				persistanceDataPath = Application.dataPath+"/Raw/" ;
+				streamingAssetsPath = Application.dataPath+"/Raw/" ;
 			}
 			break;
 			case RuntimePlatform.WindowsPlayer :
 			{
-				persistanceDataPath = Application.dataPath + "/StreamingAssets/";	
+				streamingAssetsPath = Application.dataPath + "/StreamingAssets/";	
 			} break;
 			case RuntimePlatform.WindowsEditor :
 			{
-				persistanceDataPath = Application.dataPath + "/StreamingAssets/";
+				streamingAssetsPath = Application.dataPath + "/StreamingAssets/";
 			} break;
 			default :
 			{
-				persistanceDataPath = Application.dataPath + "/StreamingAssets/";
+				streamingAssetsPath = Application.dataPath + "/StreamingAssets/";
 			}
 			break;
 		}
-		return persistanceDataPath;
+		return streamingAssetsPath;
 	}
 
 	void onCompleteFileLoaded(string data){
@@ -228,15 +228,15 @@ public class DBManager : MonoBehaviour {
 		if(!Application.isEditor) return ;
 
 
-		string persistanceDataPath = Application.dataPath + "/StreamingAssets/";
+		string streamingAssetsPath = Application.dataPath + "/StreamingAssets/";
 				
 
-		if(!Directory.Exists(persistanceDataPath) ){
-			Directory.CreateDirectory(persistanceDataPath );
-			Debug.Log("File.Exists(dataPath+/StreamingAssets)="+Directory.Exists(persistanceDataPath) );
+		if(!Directory.Exists(streamingAssetsPath) ){
+			Directory.CreateDirectory(streamingAssetsPath );
+			Debug.Log("File.Exists(dataPath+/StreamingAssets)="+Directory.Exists(streamingAssetsPath) );
 		}
 		
-		string savePath = persistanceDataPath + "dbfile.cfg";
+		string savePath = streamingAssetsPath + "dbfile.cfg";
 
 		if(!File.Exists( savePath) ){
 
