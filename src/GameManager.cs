@@ -323,12 +323,12 @@ public class GameManager : MonoBehaviour {
 		}
 		
 		for(int i = coinList.Count -1;i >= 0;i--) {
-			GameObject conin = coinList[i] as GameObject;
-			conin.transform.Translate(new Vector3(gameSpeed, 0));
+			GameObject coin = coinList[i] as GameObject;
+			coin.transform.Translate(new Vector3(gameSpeed, 0));
 			
-			if( conin.transform.position.x < startPosition.transform.position.x - (5)) {
-				PoolManager.instance.coin = conin;
-				coinList.Remove(conin);
+			if( coin.transform.position.x < startPosition.transform.position.x - (5)) {
+				PoolManager.instance.coin = coin;
+				coinList.Remove(coin);
 			}
 		}
 	}
@@ -499,9 +499,9 @@ public class GameManager : MonoBehaviour {
 		}
 		
 		for(int i = coinList.Count -1;i >= 0;i--) {
-			GameObject cloud = coinList[i] as  GameObject;
-			PoolManager.instance.coin = cloud;
-			coinList.Remove(cloud);
+			GameObject coin = coinList[i] as  GameObject;
+			PoolManager.instance.coin = coin;
+			coinList.Remove(coin);
 		}
 		m_nextTreeY = 0;
 	}

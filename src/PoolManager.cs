@@ -9,7 +9,7 @@ public class PoolManager : MonoBehaviour {
 	/// Pools hold inactive objects; getters remove and activate one, setters add it back and
 	/// deactivate it.
 	/// </summary>
-	private ArrayList characterList1 = new ArrayList();
+	private ArrayList characterList = new ArrayList();
 	private ArrayList treeList = new ArrayList();
 	private ArrayList cloudList = new ArrayList();
 	private ArrayList coinList = new ArrayList();
@@ -71,7 +71,7 @@ public class PoolManager : MonoBehaviour {
 			foreach( string name in characterNameList )
 			{
 				GameObject clone = (GameObject)Instantiate( Resources.Load("Prefab/"+name) );
-				characterList1.Add( clone );
+				characterList.Add( clone );
 				clone.SetActive( false );
 			}
 		}
@@ -132,12 +132,12 @@ public class PoolManager : MonoBehaviour {
 			
 			//임의의 위치에 있는 객체를 꺼낸다.
 			int rnd = Random.Range(0, cloudList.Count);
-			GameObject planet = (GameObject)cloudList[ rnd ];
+			GameObject cloud = (GameObject)cloudList[ rnd ];
 			cloudList.RemoveAt( rnd );
 			
-			planet.SetActive( true );
+			cloud.SetActive( true );
 			
-			return planet;	
+			return cloud;	
 		}
 		set { 
 			cloudList.Add( value );
@@ -216,14 +216,14 @@ public class PoolManager : MonoBehaviour {
 			// findList's on-demand clone is added to the list and then removed here, leaving the
 			// list balanced.
 			obj.SetActive( true );
-			characterList1.Remove( obj );
+			characterList.Remove( obj );
 			return obj; 
 		}
 
 		set {
 			// Returned animals are parked off to the side at x = 30 before being deactivated.
 			value.transform.position = new Vector3(30, 0, 0);
-			characterList1.Add( value );
+			characterList.Add( value );
 			value.SetActive (false);
 		} 
 	}
@@ -231,8 +231,8 @@ public class PoolManager : MonoBehaviour {
 	private GameObject findList( int idx ){
 		string name = characterNameList [idx];
 		
-		for( int i = 0 ; i < characterList1.Count ; i++ ){
-			GameObject obj = (GameObject)characterList1 [i];
+		for( int i = 0 ; i < characterList.Count ; i++ ){
+			GameObject obj = (GameObject)characterList [i];
 			// findList searches only inactive pooled objects, since handed-out ones were removed
 			// from the list.
 			if( obj.name.Equals( name ) || obj.name.Equals( name + "(Clone)" ) ){
@@ -242,7 +242,7 @@ public class PoolManager : MonoBehaviour {
 		}
 		
 		GameObject clone = (GameObject)Instantiate( Resources.Load( "Prefab/" + name ));
-		characterList1.Add( clone );
+		characterList.Add( clone );
 		return clone;
 	}
 
@@ -302,8 +302,7 @@ public class PoolManager : MonoBehaviour {
 
 		for( int i = 0 ; i < coinList.Count ; i++ ){
 			GameObject obj = (GameObject)coinList [i];
-			// Coin matching requires the "(Clone)" suffix, since coins are never renamed the way
-			// pooled animals are.
+			// Coin matching requires the "(Clone)" suffix.
 			if( obj.name.Equals( objName + "(Clone)" ) ){
 
 				return obj;

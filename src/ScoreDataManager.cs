@@ -8,7 +8,7 @@ public class ScoreDataManager {
 	/// <summary>
 	/// Values are stored only as encrypted strings and decrypted on every read.
 	/// </summary>
-	private string m_socre = SecurityManager.setInt (0);
+	private string m_score = SecurityManager.setInt (0);
 	private string m_lastScore = SecurityManager.setInt (0);
 
 	public ScoreDataManager(){
@@ -37,12 +37,12 @@ public class ScoreDataManager {
 
 		get
 		{
-			return SecurityManager.getInt(m_socre);
+			return SecurityManager.getInt(m_score);
 		}
 			
 		set
 		{
-			m_socre = SecurityManager.setInt(value);
+			m_score = SecurityManager.setInt(value);
 		}
 	}
 
