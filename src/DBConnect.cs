@@ -132,8 +132,7 @@ public class DBConnect {
 	
 	
 	private string getiPhoneDocumentsPath()   {    
-		string path = Application.dataPath.Substring(0, Application.dataPath.Length- 5);    
-		return path;
+		return Application.dataPath.Substring(0, Application.dataPath.Length- 5);
 	}
 	
 	

@@ -193,7 +193,7 @@ public class GameManager : MonoBehaviour {
 		// -4.0 to 3.1.
 		m_nextTreeY = Random.Range(-40f, 31f) / 10.0f;
 		
-		GameObject character = PoolManager.instance.character as GameObject;
+		GameObject character = PoolManager.instance.character;
 		CharacterAnimation ca = character.GetComponent<CharacterAnimation>();
 		ca.tree = tree;
 		// Every path that returns an animal to the pool unsubscribes this handler first. Otherwise
@@ -303,7 +303,7 @@ public class GameManager : MonoBehaviour {
 		
 		// There is a 10% chance per frame to add a cloud, up to 5. It is placed at the far-right x
 		// of the cloud rect.
-		if( (Random.Range((float)0, (float)1000) < 100) && cloudList.Count < 5 ) {
+		if( (Random.Range(0f, 1000f) < 100) && cloudList.Count < 5 ) {
 			makeCloudUnit(cloudStartPosition.width);
 		}
 		for(int i = cloudList.Count - 1; i >= 0;--i) {
@@ -441,7 +441,7 @@ public class GameManager : MonoBehaviour {
 	}
 	
 	IEnumerator startGame(int time) {
-		yield return new WaitForSeconds((float) time);
+		yield return new WaitForSeconds(time);
 		
 		gameStatus = GameStatus.START;
 		ScoreManager.instance.score = 0;
@@ -528,7 +528,7 @@ public class GameManager : MonoBehaviour {
 	}
 	
 	IEnumerator restart(int time) {
-		yield return new WaitForSeconds((float) time);
+		yield return new WaitForSeconds(time);
 		startGame();
 	}
 	

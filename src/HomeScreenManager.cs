@@ -138,7 +138,7 @@ public class HomeScreenManager : MonoBehaviour {
 				} else if( records.Columns[i].ToString().Equals("last_score") ) {
 					StartCoroutine(setLastScore(SecurityManager.getInt(data.ToString())) );
 				} else if( records.Columns[i].ToString().Equals("mute") ) {
-					GlobalSoundManager.instance.mute = (data.ToString().Equals("True") ? true : false);
+					GlobalSoundManager.instance.mute = data.ToString().Equals("True");
 					SoundManager.instance.mute = GlobalSoundManager.instance.mute;
 					SoundManager.instance.playSound(SoundManager.SOUND_TYPE.BG);
 				}

@@ -145,40 +145,40 @@ public class PlayerManager : MonoBehaviour {
 	public void reset(){
 		this.gameObject.rigidbody.velocity = Vector3.zero;
 
-		if ((bool)upBtn) {
+		if (upBtn) {
 			upBtn.SetActive( true );
 		}
-		if ((bool)downBtn) {
+		if (downBtn) {
 			downBtn.SetActive( true );
 		}
 
 		// Shows "+0" so the score panel text is reset at the start and end of a round.
 		addScore(0);
 
-		if ((bool)addScorePanel) {
+		if (addScorePanel) {
 			addScorePanel.SetActive( true );
 		}
 	}
 	
 	public void gameOver(){
 
-		if ((bool)upBtn) {
+		if (upBtn) {
 			upBtn.SetActive( false );
 		}
-		if ((bool)downBtn) {
+		if (downBtn) {
 			downBtn.SetActive( false );
 		}
 
 		addScore(0);
 
-		if ((bool)addScorePanel) {
+		if (addScorePanel) {
 			addScorePanel.SetActive( false );
 		}
 	}
 
 	public void addScore( int score ){
 	
-		if ((bool)addScorePanel) {
+		if (addScorePanel) {
 
 			if( !addScorePanel.activeInHierarchy ){
 				addScorePanel.SetActive( true );

@@ -34,8 +34,7 @@ public class ScoreGage : MonoBehaviour
 				// the roller count are dropped.
 				int count = scoreStr.Length - (list.Count - i);
 				if(count>=0 && count<scoreStr.Length){
-					int goalBalance = int.Parse(scoreStr[count].ToString());
-					gage.number = goalBalance;
+					gage.number = int.Parse(scoreStr[count].ToString());
 				}
 				
 			} 

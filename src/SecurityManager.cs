@@ -56,8 +56,7 @@ public class SecurityManager {
 		memoryStream.Close();
 		cryptoStream.Close();
 		
-		string EncryptedData = System.Convert.ToBase64String(CipherBytes);
-		return EncryptedData;
+		return System.Convert.ToBase64String(CipherBytes);
 	}
 	
 	/// <summary>
@@ -87,8 +86,7 @@ public class SecurityManager {
 		memoryStream.Close();
 		cryptoStream.Close();
 		
-		string DecryptedData = System.Text.Encoding.Unicode.GetString(PlainText, 0, DecryptedCount);
-		return DecryptedData;
+		return System.Text.Encoding.Unicode.GetString(PlainText, 0, DecryptedCount);
 	}
 
 
