@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 5 to 12 and 14: the game scene, from its start, and the rules that its jobs rest on.
+/// The game scene, from its start, and the rules that play rests on.
 /// </summary>
 public class GameTests : Fresh {
 	static GameObject player {

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 4, 13, 15 and 22: the home and sample scenes, from their start.
+/// The home and sample scenes, from their start.
 /// </summary>
 public class HomeTests : Fresh {
 	[Fact]

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 16 to 21: the parts that need no scene, and the one that needs only a camera.
+/// The parts that need no scene, and the one that needs only a camera.
 /// </summary>
 public class LibraryTests : Fresh {
 	const string workbenchScript =
