@@ -31,7 +31,7 @@ public class GameManager : MonoBehaviour {
 	/// second each.
 	/// </summary>
 	float gameStartSpeed = -0.08f;
-	float gameAccellSpeed = 0.0006f;
+	float gameAccelSpeed = 0.0006f;
 	float gameMaxSpeed = -0.18f;
 	float gameSpeed;
 	double m_speedUpdateTime;
@@ -48,7 +48,7 @@ public class GameManager : MonoBehaviour {
 	
 	float m_cloudZ = 7.0f;
 	Rect cloudStartPosition = new Rect();
-	float m_coinDistanceGab = 1f;
+	float m_coinDistanceGap = 1f;
 	
 	static Dictionary<string, int> gg;
 	static Dictionary<string, int> gh;
@@ -158,7 +158,7 @@ public class GameManager : MonoBehaviour {
 			startTime += Time.deltaTime;
 			if(startTime - m_speedUpdateTime > 1.0f) {
 				m_speedUpdateTime = startTime;
-				gameSpeed -= gameAccellSpeed;
+				gameSpeed -= gameAccelSpeed;
 				if(gameMaxSpeed > gameSpeed) {
 					gameSpeed = gameMaxSpeed;
 				}
@@ -227,7 +227,7 @@ public class GameManager : MonoBehaviour {
 			// across reset.
 			if( characterList.Count > 1 && m_perXWidth == 0 ) {
 				Transform bt = (characterList[characterList.Count - 2] as GameObject).transform;
-				m_perXWidth = (bt.position.x - ct.position.x) / m_coinDistanceGab;
+				m_perXWidth = (bt.position.x - ct.position.x) / m_coinDistanceGap;
 			}
 			
 			if( m_perXWidth != 0 ) {
@@ -318,7 +318,7 @@ public class GameManager : MonoBehaviour {
 
 		if(coinList.Count == 0 ||
 		   (coinList.Count > 0 && 
-		endPosition.transform.position.x - (coinList[coinList.Count - 1] as GameObject).transform.position.x > m_coinDistanceGab)) {
+		endPosition.transform.position.x - (coinList[coinList.Count - 1] as GameObject).transform.position.x > m_coinDistanceGap)) {
 			makeCoinUnit(endPosition.transform.position);
 		}
 		
